@@ -244,31 +244,31 @@ namespace JSONtoHTML {
 			using (var htmlWriter = XmlWriter.Create(htmlFileName)) {
 				var json = new StreamReader(jsonFileName, Encoding.Unicode).ReadToEnd();
 				var memoryStream = new MemoryStream(Encoding.UTF8.GetBytes(json));
-				if (IsTableNamed(Program.ARIALiveName, json)) {
+				if (IsTableNamed(ARIALiveName, json)) {
 					WriteARIALiveHTML(htmlWriter, memoryStream);
 				} else if (IsTableNamed(SpeechViewerName, json)) {
 					WriteSpeechViewerHTML(htmlWriter, memoryStream);
-				} else if (IsTableNamed(Program.ArticlesReportName, json)) {
+				} else if (IsTableNamed(ArticlesReportName, json)) {
 					WriteArticlesHTML(htmlWriter, memoryStream);
-				} else if (IsTableNamed(Program.ControlsReportName, json)) {
+				} else if (IsTableNamed(ControlsReportName, json)) {
 					WriteControlsHTML(htmlWriter, memoryStream);
-				} else if (IsTableNamed(Program.FramesReportName, json)) {
+				} else if (IsTableNamed(FramesReportName, json)) {
 					WriteFramesHTML(htmlWriter, memoryStream);
-				} else if (IsTableNamed(Program.GraphicsReportName, json)) {
+				} else if (IsTableNamed(GraphicsReportName, json)) {
 					WriteGraphicsHTML(htmlWriter, memoryStream);
-				} else if (IsTableNamed(Program.HeadingsReportName, json)) {
+				} else if (IsTableNamed(HeadingsReportName, json)) {
 					WriteHeadingsHTML(htmlWriter, memoryStream);
-				} else if (IsTableNamed(Program.LinksReportName, json)) {
+				} else if (IsTableNamed(LinksReportName, json)) {
 					WriteLinksHTML(htmlWriter, memoryStream);
-				} else if (IsTableNamed(Program.ListItemsReportName, json) || IsTableNamed(Program.ListsReportName, json)) {
+				} else if (IsTableNamed(ListItemsReportName, json) || IsTableNamed(ListsReportName, json)) {
 					WriteListsHTML(htmlWriter, memoryStream);
-				} else if (IsTableNamed(Program.RegionsReportName, json)) {
+				} else if (IsTableNamed(RegionsReportName, json)) {
 					WriteRegionsHTML(htmlWriter, memoryStream);
-				} else if (IsTableNamed(Program.TablesReportName, json)) {
+				} else if (IsTableNamed(TablesReportName, json)) {
 					WriteTablesHTML(htmlWriter, memoryStream);
-				} else if (IsTableNamed(Program.SayAllFlowReportName, json)) {
+				} else if (IsTableNamed(SayAllFlowReportName, json)) {
 					WriteSayAllFlowHTML(htmlWriter, memoryStream);
-				} else if (IsTableNamed(Program.SayAllTableReportName, json)) {
+				} else if (IsTableNamed(SayAllTableReportName, json)) {
 					WriteSayAllTableHTML(htmlWriter, memoryStream);
 				}
 			}
@@ -440,7 +440,7 @@ namespace JSONtoHTML {
 				WriteRowEnd(htmlWriter);
 			}
 			WriteTableEnd(htmlWriter);
-			WriteTableStart(htmlWriter, Program.ListItemsReportName, listItemColumnHeaders);
+			WriteTableStart(htmlWriter, ListItemsReportName, listItemColumnHeaders);
 			foreach (var row in tableContents.ListItemsReport) {
 				WriteRowStart(htmlWriter);
 				WriteCell(htmlWriter, row.table);
