@@ -625,158 +625,158 @@ namespace JSONtoHTML {
 
 	}
 
-	[DataContractAttribute]
+	[DataContract]
 	[Obfuscation(Exclude = true)]
 	public class ARIALiveRow {
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string Time { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string URL { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string ARIALive { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string UpdateText { get; set; }
 
 	}
 
-	[DataContractAttribute]
+	[DataContract]
 	[Obfuscation(Exclude = true)]
 	public class ARIALiveTable {
 
-		[DataMemberAttribute]
+		[DataMember]
 		public ARIALiveRow[] ARIALive;
 
 	}
 
-	[DataContractAttribute]
+	[DataContract]
 	[Obfuscation(Exclude = true)]
 	public class SpeechViewerRow {
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string Time { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string Context { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string Text { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string RichText { get; set; }
 
 	}
 
-	[DataContractAttribute]
+	[DataContract]
 	[Obfuscation(Exclude = true)]
 	public class SpeechViewerTable {
 
-		[DataMemberAttribute]
+		[DataMember]
 		public SpeechViewerRow[] SpeechViewer;
 
 	}
 
-	[DataContractAttribute]
+	[DataContract]
 	[Obfuscation(Exclude = true)]
 	public class ArticleRow {
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string speech { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string id { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string code { get; set; }
 
 	}
 
-	[DataContractAttribute]
+	[DataContract]
 	[Obfuscation(Exclude = true)]
 	public class ArticleTable {
 
-		[DataMemberAttribute]
+		[DataMember]
 		public ArticleRow[] ArticlesReport;
 
 	}
 
-	[DataContractAttribute]
+	[DataContract]
 	[Obfuscation(Exclude = true)]
 	public class ControlRow {
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string role { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string speech { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string screenshot { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string id { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string code { get; set; }
 
 	}
 
-	[DataContractAttribute]
+	[DataContract]
 	[Obfuscation(Exclude = true)]
 	public class ControlTable {
 
-		[DataMemberAttribute]
+		[DataMember]
 		public ControlRow[] ControlsReport;
 
 	}
 
-	[DataContractAttribute]
+	[DataContract]
 	[Obfuscation(Exclude = true)]
 	public class FrameRow {
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string speech { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string source { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string id { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string code { get; set; }
 
 	}
 
-	[DataContractAttribute]
+	[DataContract]
 	[Obfuscation(Exclude = true)]
 	public class FrameTable {
 
-		[DataMemberAttribute]
+		[DataMember]
 		public FrameRow[] FramesReport;
 
 	}
 
-	[DataContractAttribute]
+	[DataContract]
 	[Obfuscation(Exclude = true)]
 	public class GraphicRow {
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string speech { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string screenshot { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string href { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string id { get; set; }
 
-		[DataMemberAttribute]
+		[DataMember]
 		public string code { get; set; }
 	}
 }
