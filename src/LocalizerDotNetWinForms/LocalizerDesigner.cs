@@ -9,30 +9,30 @@ namespace LocalizerDotNetWinForms
 {
     public class LocalizerDesigner : ComponentDesigner
     {
-        public override void Initialize(IComponent c)
+        public override void Initialize(IComponent component)
         {
-            base.Initialize(c);
+            base.Initialize(component);
 
-            IDesignerHost h = (IDesignerHost)GetService(typeof(IDesignerHost));
-            if (h == null)
+            IDesignerHost host = (IDesignerHost)GetService(typeof(IDesignerHost));
+            if (host == null)
             {
                 return;
             }
-            var w = (h.Container.Components.GetType().GetProperty("InnerList",
+            var components = (host.Container.Components.GetType().GetProperty("InnerList",
                 BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.FlattenHierarchy)
-                .GetValue(h.Container.Components, null)) as ArrayList;
+                .GetValue(host.Container.Components, null)) as ArrayList;
 
-            if (w == null)
+            if (components == null)
             {
                 return;
             }
 
-            if( w.IndexOf(c) <= 1)
+            if( components.IndexOf(component) <= 1)
             {
                 return;
             }
-            w.Remove(c);
-            w.Insert(0, c);
+            components.Remove(component);
+            components.Insert(0, component);
         }
     }
 }
