@@ -27,7 +27,7 @@ namespace LocalizerDotNetWinForms
                 {
                     String usedKey = String.Format("{0}.{1}", objectName, member);
                     var obj = GetObject(usedKey);
-                    if (obj != null && obj is String)
+                    if (obj is String)
                     {                                               
                         String localization = Localizer.Localize(usedKey, (string)obj);
 
